@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DisableWhenBattle : MonoBehaviour
+{
+    /// <summary>
+    /// The static list keeps its contents between scene loads, and destroyed objects are never
+    /// removed from it.
+    /// </summary>
+    private static List<GameObject> objects2disable = new List<GameObject>();
+    void Start()
+    {
+        objects2disable.Add(this.gameObject);
+    }
+
+    /// <summary>
+    /// Pass false when a battle starts and true when it ends.
+    /// </summary>
+    public static void ChangeEnebles(bool isEnable)
+    {
+        foreach (GameObject obj in objects2disable)
+        {
+            obj.SetActive(isEnable);
+        }
+    }
+}
