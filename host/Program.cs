@@ -134,8 +134,8 @@ public static class Program
 
     static bool Member(object target, string name, out object value)
     {
-        FieldInfo field = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance);
-        PropertyInfo property = target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
+        FieldInfo field = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+        PropertyInfo property = target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
         value = field != null ? field.GetValue(target) : property?.GetValue(target);
         return field != null || property != null;
     }

@@ -30,7 +30,7 @@ public static class Scenes
     /// <summary>Scene 1: the game.</summary>
     public static void BuildGame()
     {
-        GameObject camera = new GameObject("Main Camera");
+        GameObject camera = new GameObject("Main_Camera");
         camera.transform.position = new Vector3(0, 0, -10);
 
         GameObject player = new GameObject("Player") { tag = "Player" };
@@ -125,8 +125,8 @@ public static class Scenes
         menu.animFrames_h = 4;
 
         Zone("Zone_Coll", 1, false, new Vector3(0, 0, 0));
-        Zone("Zone_Coll (1)", 40, true, new Vector3(60, 0, 0));
-        Zone_Coll boss = Zone("Boss (0)", 5, false, new Vector3(4, 3, 0));
+        Zone("Zone_Coll", 40, true, new Vector3(60, 0, 0));
+        Zone_Coll boss = Zone("Boss", 5, false, new Vector3(4, 3, 0));
         boss.Boss_Trigger = true;
         boss.myindex = 0;
         boss.Boss_Power = 2;
@@ -138,7 +138,7 @@ public static class Scenes
 
         for (int i = 0; i < 2; i++)
         {
-            chest_scr chest = Add<chest_scr>(i == 0 ? "chest_scr" : "chest_scr (1)");
+            chest_scr chest = Add<chest_scr>("chest_scr");
             chest.transform.position = new Vector3(-3, 2 + 2 * i, 0);
             chest.chest_number = i;
             chest.ches_anim_number = i;
@@ -152,7 +152,7 @@ public static class Scenes
         musicZone.Music_number = 2;
         musicZone.Music_source = music.Music_source;
         Add<Map_On_Off>("Map_On_Off");
-        Add<Map_On_Off>("Map_On_Off (1)").transform.position = new Vector3(100, 0, 0);
+        Add<Map_On_Off>("Map_On_Off_far").transform.position = new Vector3(100, 0, 0);
         Add<Teleport>("Teleport").transform.position = new Vector3(0, 8, 0);
 
         oblaka_anim clouds = Add<oblaka_anim>("oblaka_anim");
@@ -168,6 +168,13 @@ public static class Scenes
         FillBlanks();
         battle.Animation_Win.gameObject.AddComponent<Image>();
         battle.Animation_Lose.gameObject.AddComponent<Image>();
+
+        // The dialogs and screens that the scripts open start closed.
+        foreach (GameObject closed in new[] { stat.danger_menu, stat.drop_canv, stat.loading_menu, stat.quit_menu,
+            battle.battle_canvas, battle.battle_fon, battle.Close_Battle, battle.Start_Battle, battle.Game_Over_Menu,
+            battle.black_fon2, battle.Escape_b, menu.Start_New_Game_Canv, menu.Main_Menu, acc.Acc_Menu, acc.Buy_Canvas,
+            weapons.Buy_Canvas, weapons.Up_Canvas, armours.Buy_Canvas, armours.Up_Canvas })
+            closed.SetActive(false);
     }
 
     static Zone_Coll Zone(string name, int level, bool up, Vector3 position)
