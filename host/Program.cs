@@ -15,14 +15,17 @@ public static class Program
         Scenes.Register();
         Engine.LoadScene(0);
         string line;
-        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
-        {
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
-            if (words[0] == "quit") break;
-            try { Command(words); }
-            catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
-        }
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            Command(line);
+    }
+
+    /// <summary>Runs one line of input.</summary>
+    public static void Command(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return;
+        try { Command(words); }
+        catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
     }
 
     static void Command(string[] words)
@@ -102,7 +105,12 @@ public static class Program
     static void Touch(string name, string tag)
     {
         GameObject obj = Find(name);
-        if (obj == null) { Console.WriteLine("unknown object: " + name); return; }
+        if (obj == null) Console.WriteLine("unknown object: " + name);
+        else Touch(obj, tag);
+    }
+
+    public static void Touch(GameObject obj, string tag)
+    {
         Collider2D col = Engine.objects.Where(o => o.tag == tag && o.activeInHierarchy)
             .Select(o => o.GetComponent<Collider2D>()).FirstOrDefault(c => c != null);
         if (col == null) { Console.WriteLine("no collider tagged " + tag); return; }

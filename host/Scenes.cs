@@ -124,7 +124,7 @@ public static class Scenes
         menu.animFrames_w = 3;
         menu.animFrames_h = 4;
 
-        Zone("Zone_Coll", 1, false, new Vector3(0, 0, 0));
+        Zone("Zone_Coll", 2, false, new Vector3(0, 0, 0));
         Zone("Zone_Coll", 40, true, new Vector3(60, 0, 0));
         Zone_Coll boss = Zone("Boss", 5, false, new Vector3(4, 3, 0));
         boss.Boss_Trigger = true;
