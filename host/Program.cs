@@ -75,7 +75,7 @@ public static class Program
     static void Call(string[] words)
     {
         GameObject obj = Find(words[1]);
-        if (obj == null) { Console.WriteLine("unknown object: " + words[1]); return; }
+        if (obj == null || !obj.activeInHierarchy) { Console.WriteLine((obj == null ? "unknown object: " : "not active: ") + words[1]); return; }
         string[] args = words.Skip(3).ToArray();
         foreach (object target in Targets(obj))
         {
@@ -105,7 +105,7 @@ public static class Program
     static void Touch(string name, string tag)
     {
         GameObject obj = Find(name);
-        if (obj == null) Console.WriteLine("unknown object: " + name);
+        if (obj == null || !obj.activeInHierarchy) Console.WriteLine((obj == null ? "unknown object: " : "not active: ") + name);
         else Touch(obj, tag);
     }
 

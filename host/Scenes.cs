@@ -100,7 +100,7 @@ public static class Scenes
         DialogParts(item, acc.Buy_Canvas.transform, null);
         acc.acc_Button = item.gameObject;
 
-        // One row a weapon and one a armour, sharing their table's buy and forge dialogs.
+        // One row a weapon and one an armour, sharing their table's buy and forge dialogs.
         weapons.Buy_Canvas = Make("Buy_Canvas", weapons.transform);
         weapons.Up_Canvas = Make("Up_Canvas", weapons.transform);
         armours.Buy_Canvas = Make("Buy_Canvas", armours.transform);
