@@ -32,10 +32,7 @@ public static class Program
     {
         switch (words[0])
         {
-            case "wait":
-                for (long n = (long)Math.Round(double.Parse(words[1], CultureInfo.InvariantCulture) * 60); n > 0 && !Application.quitRequested; n--)
-                    Engine.Frame();
-                break;
+            case "wait": Engine.Run(double.Parse(words[1], CultureInfo.InvariantCulture)); break;
             case "call": Call(words); break;
             case "touch": Touch(words[1], words.Length > 2 ? words[2] : "Player"); break;
             case "hold":
