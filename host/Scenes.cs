@@ -72,6 +72,8 @@ public static class Scenes
         stat.Slider_Music.value = 20;
         stat.Slider_Sounds = Make("Slider_Sounds", stat.transform).AddComponent<Slider>();
         stat.Slider_Sounds.value = 10;
+        stat.On_spr = new Sprite { name = "on" };
+        stat.Off_spr = new Sprite { name = "off" };
         music.Music_clip = Clips("music", 11);
         music.Music_source = Make("Music_source", music.transform).AddComponent<AudioSource>();
         music.Music_source.clip = music.Music_clip[0];

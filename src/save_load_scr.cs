@@ -121,10 +121,16 @@ public static class save_load_scr
         stat.timetobattle = game.timetobattle;
 
         stat.Music_number = game.Music_number;
-        stat.On_Music = game.On_Music;
-        stat.On_Sounds = game.On_Sounds;
-        stat.Volume_Music = game.Volume_Music;
-        stat.Volume_Sounds = game.Volume_Sounds;
+        // The settings reach the sound through their own handlers: the sliders set the volumes,
+        // and each toggle, pressed from the other state, mutes the source and sets its sprite.
+        stat.Slider_Music.value = game.Volume_Music;
+        stat.Music_Slide();
+        stat.Slider_Sounds.value = game.Volume_Sounds;
+        stat.Sounds_Slide();
+        stat.On_Music = !game.On_Music;
+        stat.Music_Off();
+        stat.On_Sounds = !game.On_Sounds;
+        stat.Sounds_Off();
 
         stat.run_exp = game.run_exp;
         stat.run_death = game.run_death;

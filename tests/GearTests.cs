@@ -186,10 +186,10 @@ public class GearTests : Play
     public void Sliders_set_the_volumes_and_the_toggles_mute_and_unmute()
     {
         NewGame();
-        Stat.Slider_Music.value = 10;
+        Do("call Slider_Music set_value 10");
         Do("call Player_Stat Music_Slide");
         Assert.Equal(0.5f, Stat.Source_Music.volume);
-        Stat.Slider_Sounds.value = 5;
+        Do("call Slider_Sounds set_value 5");
         Do("call Player_Stat Sounds_Slide");
         Assert.Equal(0.5f, Stat.Source_Sound1.volume);
         Assert.Equal(0.5f, Stat.Source_Sound2.volume);
@@ -202,5 +202,29 @@ public class GearTests : Play
         Assert.True(Stat.Source_Sound1.mute && Stat.Source_Sound2.mute);
         Do("call Player_Stat Sounds_Off");
         Assert.False(Stat.Source_Sound1.mute);
+    }
+
+    [Fact]
+    public void A_loaded_slots_sound_settings_reach_the_sources()
+    {
+        NewGame();
+        Do("call Player_Stat Music_Off");
+        Do("call Slider_Music set_value 10");
+        Do("call Player_Stat Music_Slide");
+        Do("call Slider_Sounds set_value 4");
+        Do("call Player_Stat Sounds_Slide");
+        Do("call first_menu SAVE_GAME");
+
+        Engine.LoadScene(1);
+        Wait(4.3);
+        Do("call Player_Stat LOAD_GAME");
+        Assert.True(Stat.Source_Music.mute);
+        Assert.Equal(0.5f, Stat.Source_Music.volume);
+        Assert.Equal(10f, Stat.Slider_Music.value);
+        Assert.Same(Stat.Off_spr, Stat.Music_b.sprite);
+        Assert.False(Stat.Source_Sound1.mute);
+        Assert.Equal(0.4f, Stat.Source_Sound2.volume);
+        Do("call Player_Stat Music_Off");
+        Assert.False(Stat.Source_Music.mute);
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value;
+        public float value { get; set; }
     }
 }
 
