@@ -166,6 +166,7 @@ public static class Scenes
         Add<DisableWhenBattle>("Menu_Buttons", ui.transform);
         Add<player_holder>("Inventory_Button", ui.transform).gameObject.AddComponent<Image>();
         Add<PlayerHolder>("Settings_Button", ui.transform).gameObject.AddComponent<Image>();
+        Add<player_holder>("Map_Button", ui.transform).map_obj = true;
 
         FillBlanks();
         battle.Animation_Win.gameObject.AddComponent<Image>();

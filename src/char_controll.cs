@@ -49,7 +49,8 @@ public class char_controll : MonoBehaviour {
 
     void Update()
     {
-        mouseDown = Input.GetMouseButton(0);
+        // A press over the settings button is not a walk.
+        mouseDown = Input.GetMouseButton(0) && !PlayerHolder.SettingsButtonOver;
         if (mouseDown && speed > 0)
         {
             Vector3 direction = Input.mousePosition - new Vector3(Screen.width / 2f, Screen.height / 2f, 0);

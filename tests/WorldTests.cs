@@ -127,8 +127,23 @@ public class WorldTests : Play
         NewGame();
         Do("call Inventory_Button OnPointerEnter");
         Assert.Equal(0f, char_controll.char_control.speed);
+        Do("call Map_Button OnPointerEnter");
+        Assert.Equal(char_controll.char_control.char_speed, char_controll.char_control.speed);
         Do("call Inventory_Button OnPointerExit");
         Assert.Equal(char_controll.char_control.char_speed, char_controll.char_control.speed);
+
+        Do("touch Zone_Coll#0 Player_Zone_Coll");
+        Vector3 start = Stat.Player_obj.transform.position;
+        Do("call Settings_Button OnPointerEnter");
+        Do("hold 400 480");
+        Wait(1);
+        Assert.Equal(start, Stat.Player_obj.transform.position);
+        Assert.Equal(10000, Stat.timetobattle);
+        Do("call Settings_Button OnPointerExit");
+        Wait(1);
+        Do("release");
+        Assert.True(Stat.Player_obj.transform.position.y > start.y);
+        Assert.True(Stat.timetobattle < 10000);
 
         MeetEnemy();
         Do("call Battle_script START_BATTLE");
