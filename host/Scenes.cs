@@ -138,14 +138,14 @@ public static class Scenes
         boss.mon_drop_acces = new int[] { 36, 42, 0, 0 };
         boss.mon_drop_procent = new int[] { 50, 50, 0, 0 };
 
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             chest_scr chest = Add<chest_scr>("chest_scr");
             chest.transform.position = new Vector3(-3, 2 + 2 * i, 0);
             chest.chest_number = i;
             chest.ches_anim_number = i;
             chest.drop_gold = 500 + 500 * i;
-            chest.drop_art = i == 0 ? -1 : 8;
+            chest.drop_art = new[] { -1, 8, 0 }[i];
             chest.Item_Drop = stat.Item_Drop;
             chest.drop_position_obj = stat.obj_container;
         }

@@ -48,6 +48,12 @@ public class art_init_scr : MonoBehaviour
         }
     }
 
+    // The pickups mark an artifact owned without a call, so the bonuses are rebuilt every frame.
+    void Update()
+    {
+        Update_Info();
+    }
+
     /// <summary>
     /// Rebuilds every bonus from scratch out of the owned artifacts.
     /// </summary>

@@ -39,9 +39,12 @@ public class BattleTests : Play
     public void Heal_heals_once_up_to_max_hp_and_escape_loses_the_battle_for_3_energy()
     {
         NewGame();
-        art_init_scr.ArtInit.art_status[8] = 1;
-        art_init_scr.ArtInit.art_upgrade[8] = 1;
-        art_init_scr.ArtInit.Update_Info();
+        Do("touch chest_scr#1");
+        Wait(2);
+        Program.Touch(Drops().Single(d => d.art_drop).gameObject, "Player");
+        Wait(0.1);
+        Assert.Equal(30f, art_init_scr.ArtInit.hp_pot);
+        int chestGold = Drops().Length;
         MeetEnemy();
         Assert.True(Battle.Heal_Button.activeSelf);
         Battle.Player_battle_Hp = 10;
@@ -61,7 +64,7 @@ public class BattleTests : Play
         Do("call Battle_script CLOSE_BATTLE");
         Wait(1);
         Assert.False(Stat.Enemy_Obj.activeSelf);
-        Assert.Empty(Drops());
+        Assert.Equal(chestGold, Drops().Length);
     }
 
     [Fact]

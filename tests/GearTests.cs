@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -169,17 +170,18 @@ public class GearTests : Play
     }
 
     [Fact]
-    public void An_owned_artifacts_bonus_reaches_the_stats_after_update_info()
+    public void A_picked_up_artifacts_bonus_reaches_the_stats_when_they_are_refreshed()
     {
         NewGame();
-        art_init_scr.ArtInit.art_status[0] = 1;
-        art_init_scr.ArtInit.art_upgrade[0] = 2;
-        Stat.CHANGE_ALL_STATUS();
         Assert.Equal(60, Stat.Sum_Stat_Ap);
-        art_init_scr.ArtInit.Update_Info();
-        Stat.CHANGE_ALL_STATUS();
-        Assert.Equal(20f, art_init_scr.ArtInit.art_atk);
-        Assert.Equal(72, Stat.Sum_Stat_Ap);
+        Do("touch chest_scr#2");
+        Wait(1);
+        Program.Touch(Drops().Single(d => d.art_drop).gameObject, "Player");
+        Assert.Equal("War Banner", Stat.drop_item_name.text);
+        Wait(0.1);
+        Assert.Equal(10f, art_init_scr.ArtInit.art_atk);
+        Do("call Menu_stat CHANGE_MENU_STAT");
+        Assert.Equal(66, Stat.Sum_Stat_Ap);
     }
 
     [Fact]
