@@ -196,6 +196,7 @@ public class Battle_script : MonoBehaviour {
 
         // The battle starts at full summed HP. Every heal below is capped back to Sum_Stat_Hp.
         Player_battle_Hp = Player_Stat.PlayerStat.Sum_Stat_Hp;
+        Player_battle_Luc = Player_Stat.PlayerStat.Sum_Stat_Luc;
 
         // zone_level squared over its square root grows like zone_level to the power 1.5. For
         // example, level 4 with power 1 gives 16 / 2 = 8, so Mon_Hp is 158. The 150 base keeps a
@@ -207,8 +208,8 @@ public class Battle_script : MonoBehaviour {
         // 2 / 2 = 16, so Mon_Ap is 36.
         Mon_Ap = 20 + (long) (Monster_Stat.zone_level *
                               Mathf.Sqrt(Mathf.Sqrt(Monster_Stat.zone_level)) / 2 * Monster_Stat.mon_power[mon_number]);
-        // The luck factor rounds sqrt(Luc) / 30. It stays at 1 until luck reaches 225, where it
-        // jumps to 2.
+        // The luck factor rounds sqrt(Luc) / 30. It stays at 1 up to luck 225, where the half
+        // rounds to the even 0, and jumps to 2 above it.
         Mon_Gold = (int) ((-5 + (Mathf.Round(Mathf.Sqrt((Monster_Stat.zone_level) / 2) *
                                          Monster_Stat.mon_power[mon_number] * 50))) * Monster_Stat.zone_bonus_gold
                                          *(1f + Mathf.Round(Mathf.Sqrt(Player_battle_Luc) / 30f))
@@ -620,6 +621,7 @@ public class Battle_script : MonoBehaviour {
         Player_Stat.PlayerStat.run_exp += Mon_Exp;
         Player_Stat.PlayerStat.run_total_battle += 1;
         if(boss_fight) {
+            Player_Stat.PlayerStat.run_boss_defeat += 1;
             Player_Stat.PlayerStat.Stat_Energy += (Monster_Stat.Boss_Energy + 2);
             Boss_Object.SetActive(false);
             Player_Stat.PlayerStat.boss_status[Monster_Stat.myindex] = false;

@@ -83,6 +83,7 @@ public class BattleTests : Play
         Assert.False(Stat.boss_status[0]);
         Assert.False(Obj("Boss").activeSelf);
         Assert.Equal(25 + 3 + 1, Stat.Stat_Energy);
+        Assert.Equal(1, Stat.run_boss_defeat);
 
         Do("call Battle_script CLOSE_BATTLE");
         Wait(1);
@@ -92,6 +93,21 @@ public class BattleTests : Play
         Assert.All(shards, d => Assert.InRange(d.shard_value, 5, 9));
         foreach (drop_item_scr shard in shards) Program.Touch(shard.gameObject, "Player");
         Assert.Equal(shards.Sum(d => d.shard_value), Stat.Stat_Shard);
+    }
+
+    [Fact]
+    public void Luck_above_225_doubles_the_monsters_gold()
+    {
+        NewGame();
+        Stat.Stat_Luc = 224;
+        Stat.CHANGE_ALL_STATUS();
+        MeetEnemy();
+        int unlucky = Battle.Mon_Gold;
+        Stat.Stat_Luc = 226;
+        Stat.CHANGE_ALL_STATUS();
+        Do("call Battle_script PREPARE_TO_DIE");
+        // Not quite twice: luck also adds its own gold bonus, sqrt(Luc) / 60, and the gold is cut to an int.
+        Assert.InRange(Battle.Mon_Gold / (double)unlucky, 1.99, 2.04);
     }
 
     [Fact]
@@ -115,6 +131,8 @@ public class BattleTests : Play
         Wait(1.2);
         Assert.Equal(1, Stat.All_time_played);
         Assert.Equal(1, Stat.All_death);
+        Assert.Equal("0", Stat.run_boss_defeat_txt.text);
+        Assert.Equal(0, Stat.All_boss_defeat);
         Assert.Equal(1, Stat.All_total_battle);
         Assert.Equal(2, Stat.Stat_Honor);
         Assert.Equal(2, Stat.All_Honor);
