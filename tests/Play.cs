@@ -20,6 +20,7 @@ public abstract class Play : IDisposable
         Application.persistentDataPath = saves;
         Application.quitRequested = false;
         Input.mouseHeld = false;
+        PlayerHolder.SettingsButtonOver = false;
         Scenes.Register();
         Engine.LoadScene(1);
         Engine.Frame();
