@@ -7,9 +7,11 @@ using GoogleMobileAds.Api;
 /// </summary>
 public class AdMob_Manager : MonoBehaviour {
     public const string Rewarded_ID = "YOUR_REWARDED_AD_UNIT_ID";
+    public const string Banner_ID = "YOUR_BANNER_AD_UNIT_ID";
     public const string BigBanner_ID = "YOUR_INTERSTITIAL_AD_UNIT_ID";
 
     public InterstitialAd ad;
+    BannerView UP_Banner;
 	
 	void Start ()
 	{
@@ -17,9 +19,9 @@ public class AdMob_Manager : MonoBehaviour {
 
     public void Start_Up_Banner()
     {
-        // The banner reference is not kept, so it cannot be hidden or destroyed later from this
-        // class.
-        BannerView UP_Banner = new BannerView(Rewarded_ID, AdSize.Banner, AdPosition.Top);
+        // The previous banner is destroyed before a new one takes its place.
+        if (UP_Banner != null) UP_Banner.Destroy();
+        UP_Banner = new BannerView(Banner_ID, AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         UP_Banner.LoadAd(request);
     }
@@ -27,6 +29,7 @@ public class AdMob_Manager : MonoBehaviour {
     public void Start_BannerBIG()
     {
         // Start_BannerBIG has to run before Show_BannerBIG, otherwise ad is null when it is shown.
+        if (ad != null) ad.Destroy();
         ad = new InterstitialAd (BigBanner_ID);
         AdRequest request = new AdRequest.Builder().Build();
         ad.LoadAd(request);

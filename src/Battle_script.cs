@@ -175,6 +175,7 @@ public class Battle_script : MonoBehaviour {
         HEAL = false;
         HEAL_READY = true;
         Timer_to_escape = 0;
+        Escape_b.SetActive(false);
         // With no healing potion, the heal button is hidden for the whole battle.
         if(art_init_scr.ArtInit.hp_pot == 0) {
             Heal_Button.SetActive(false);
@@ -426,16 +427,16 @@ public class Battle_script : MonoBehaviour {
                                     Cur_heal = Current_Damage * acc_init_scr.AccInit.acc_stat[49] / 100;
                                 else if (acc_init_scr.AccInit.acc_equip_count[48] > 0)
                                     Cur_heal = Current_Damage * acc_init_scr.AccInit.acc_stat[48] / 100;
-                                // Life steal is applied once per hit, so the amount restored is
-                                // twice Cur_heal.
+                                // Life steal is applied once per hit, so the amount restored and
+                                // shown is twice Cur_heal.
                                 Player_battle_Hp += Cur_heal * 2;
                                 if (Player_Stat.PlayerStat.Sum_Stat_Hp < Player_battle_Hp) {
                                     Player_battle_Hp = Player_Stat.PlayerStat.Sum_Stat_Hp;
                                 }
                                 Player_Hp_bar_heal.fillAmount = (float) Player_battle_Hp / (float) Player_Stat.PlayerStat.Sum_Stat_Hp;
-                                Player_Heal2.text = "+" + Cur_heal;
+                                Player_Heal2.text = "+" + Cur_heal * 2;
                                 Player_Hp_Bar.text = string.Empty + Player_battle_Hp;
-                                Battle_info.text += "<color=#34FF3EFF><size=40>Restored </size> " + Cur_heal + " <size=40> health points</size></color>\n";
+                                Battle_info.text += "<color=#34FF3EFF><size=40>Restored </size> " + Cur_heal * 2 + " <size=40> health points</size></color>\n";
                                 yield return new WaitForSeconds(.7f);
                             }
                         }
@@ -732,19 +733,19 @@ public class Battle_script : MonoBehaviour {
             if(boss_fight) {
                 Battle_stat.Monster_Stat = Battle_stat.Old_Stat;
             }
-            boss_fight = false;
             battle_canvas.SetActive(false);
             battle_fon.SetActive(false);
             Player_Stat.PlayerStat.White_Canv.SetActive(true);
-            if (!boss_fight) {
+            if (WIN && !boss_fight) {
                 Enemy_Object.die_anim.Play("enemy_die", 0, 0f);
                 Enemy_Object.battle_win = true;
                 Enemy_Object.mon_spr.enabled = false;
                 Enemy_Object.Disable_obj();
-            } else {
+            } else if (WIN) {
                 Player_Stat.PlayerStat.GAIN_BOSS_SHARD();
 
             }
+            boss_fight = false;
             if (WIN) {
                 Player_Stat.PlayerStat.GAIN_LOOT();
                 Player_Stat.PlayerStat.TRY_GET_ITEM();

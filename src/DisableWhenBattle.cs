@@ -4,13 +4,18 @@ using UnityEngine;
 public class DisableWhenBattle : MonoBehaviour
 {
     /// <summary>
-    /// The static list keeps its contents between scene loads, and destroyed objects are never
-    /// removed from it.
+    /// The static list keeps its contents between scene loads; each object leaves it when it is
+    /// destroyed.
     /// </summary>
     private static List<GameObject> objects2disable = new List<GameObject>();
     void Start()
     {
         objects2disable.Add(this.gameObject);
+    }
+
+    void OnDestroy()
+    {
+        objects2disable.Remove(this.gameObject);
     }
 
     /// <summary>

@@ -13,6 +13,11 @@ public class Map_On_Off : MonoBehaviour
         maps.Add(this);
     }
 
+    private void OnDestroy()
+    {
+        maps.Remove(this);
+    }
+
     public void ON_OFF()//ON_OFF를 호출할 경우 플레이어와의 거리가 25 이하이면 On 초과하면 OFF하는 함수
     {
         Vector3 map_Q = new Vector3(4,-4,0);

@@ -474,6 +474,8 @@ public class Player_Stat : MonoBehaviour
 		// Each coin piece is Mon_Gold/5 plus a random int in [Mon_Gold/30, Mon_Gold/10). The upper
 		// bound is exclusive. Example: Mon_Gold = 300 gives 60 + 10..29, so 70..89 per piece.
 		gold_take = Battle_script.Battle_stat.Mon_Gold/5 + (UnityEngine.Random.Range(Battle_script.Battle_stat.Mon_Gold/30, Battle_script.Battle_stat.Mon_Gold/10));
+		// With Mon_Gold from 1 to 4 the sum above is 0, so each piece is worth 1 instead.
+		if (gold_take == 0 && Battle_script.Battle_stat.Mon_Gold > 0) gold_take = 1;
 		dropItem.gold_value = gold_take;
 		// Running total of gold spawned this fight. The loop stop check reads it.
 		drop_gold_take = drop_gold_take + gold_take;
@@ -481,7 +483,7 @@ public class Player_Stat : MonoBehaviour
 		dropItem.MOVE_START ();
 		// The coroutine restarts itself every 0.2 s until the total handed out reaches Mon_Gold.
 		// drop_gold_take is not reset here, so it must be cleared elsewhere between fights, or
-		// later fights drop fewer pieces. With Mon_Gold below 5 a piece can be worth 0.
+		// later fights drop fewer pieces.
 		if ((Battle_script.Battle_stat.Mon_Gold - drop_gold_take)>0)StartCoroutine (Gold_Drop());
 	}
 	
@@ -513,12 +515,11 @@ public class Player_Stat : MonoBehaviour
 	//просчет опыта чтобы подняться, основывается на сумме опыта получаемого с убийства
 	public void LEVEL_GAIN()
 	{
-		// The cost of the next N levels is the sum of 3*k for k = level+1 … level+N, written as a
-		// difference of triangular numbers. Example: Stat_level = 1 gives 3*(11*12/2) - 3*(1*2/2)
-		// = 198 - 3 = 195 for ten levels.
-		sum_player_exp1000 = 3*((Stat_level+1000)*(Stat_level+1001)/2) - 3*(Stat_level*(Stat_level+1)/2);
-		sum_player_exp100 = 3*((Stat_level+100)*(Stat_level+101)/2) - 3*(Stat_level*(Stat_level+1)/2);
-		sum_player_exp10 = 3*((Stat_level+10)*(Stat_level+11)/2) - 3*(Stat_level*(Stat_level+1)/2);
+		// The cost of the next N levels is the sum of the single-level costs Stat_EXP, Stat_EXP+3,
+		// … Stat_EXP+3*(N-1). Example: Stat_EXP = 100 gives 10*100 + 3*(10*9/2) = 1135 for ten levels.
+		sum_player_exp1000 = 1000*Stat_EXP + 3*(1000*999/2);
+		sum_player_exp100 = 100*Stat_EXP + 3*(100*99/2);
+		sum_player_exp10 = 10*Stat_EXP + 3*(10*9/2);
 		// Only one branch runs per call, so a large Cur_EXP is used up over several frames, since
 		// Update calls this again while Cur_EXP > Stat_EXP. The largest jump that fits is always
 		// tried first.
@@ -526,8 +527,7 @@ public class Player_Stat : MonoBehaviour
 		{
 			Cur_EXP = Cur_EXP - sum_player_exp1000;
 			Stat_level = Stat_level + 1000;			
-			// Stat_EXP grows by 3 per level gained, in step with the 3*k cost used by the bulk
-			// branches.
+			// Stat_EXP grows by 3 per level gained, as it does in the single-level branch.
 			Stat_EXP = Stat_EXP + 1000 * 3;
 			Stat_point = Stat_point + 1000 * 5;
 		}		
@@ -900,7 +900,7 @@ public class Player_Stat : MonoBehaviour
 		// text shows the honor before it is added.
 		run_honor = Mathf.FloorToInt(Stat_level / 2000);
 		run_level_txt.text = "" + Stat_level;
-		run_honor_txt.text = "" + Stat_Honor + " <color=80FFD5FF>+" + PlayerStat.run_honor + "</color>";
+		run_honor_txt.text = "" + Stat_Honor + " <color=#80FFD5FF>+" + PlayerStat.run_honor + "</color>";
 		Stat_Honor = Stat_Honor + run_honor;
 		run_exp_txt.text = "" + run_exp;
 		run_death_txt.text = "" + run_death;

@@ -10,6 +10,11 @@ public class Teleport : MonoBehaviour {
         Teleports.Add(this);
     }
 
+    void OnDestroy()
+    {
+        Teleports.Remove(this);
+    }
+
     /// <summary>
     /// The same rule as Zone_Coll.Boss_On_Off: shown within 10 units of the player, hidden farther
     /// away.

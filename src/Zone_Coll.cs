@@ -105,6 +105,12 @@ public class Zone_Coll : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        Zones.Remove(this);
+        Bosses.Remove(this);
+    }
+
     public void Boss_Activate()
     {
         gameObject.SetActive(true);

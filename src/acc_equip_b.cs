@@ -10,8 +10,8 @@ using System.Collections.Generic;
 public class acc_equip_b : MonoBehaviour
 {
     /// <summary>
-    /// Every slot registers itself here on Start, so any slot can refresh all the others after an
-    /// unlock or an equip change.
+    /// Every slot registers itself here on Start and leaves on destroy, so any slot can refresh all
+    /// the others after an unlock or an equip change.
     /// </summary>
     public static List <acc_equip_b> acc_eq_b = new List <acc_equip_b> (100);
     public int acc_b_eq_number;
@@ -35,6 +35,11 @@ public class acc_equip_b : MonoBehaviour
     {
         acc_eq_b.Add(this);
         Update_Info();
+    }
+
+    void OnDestroy()
+    {
+        acc_eq_b.Remove(this);
     }
 
     public void Update_Info()//ACCESSUAR

@@ -108,7 +108,7 @@ public class acc_init_scr : MonoBehaviour
             "EXP Book v.1", "EXP Book v.2", "EXP Book v.3", "EXP Book v.4", "EXP Book v.5", "EXP Book v.6", 
             "Energy Ring +1", "Energy Ring +2", "Energy Ring +3", "Energy Ring +4", "Energy Ring +5", "Energy Ring +6", 
             "Critical Emblem +1", "Critical Emblem +2", "Critical Emblem +3", 
-            "Double Ring +1", "Double Ring +1", "Double Ring +1",
+            "Double Ring +1", "Double Ring +2", "Double Ring +3",
             "Vampire Necklace +1", "Vampire Necklace +2", "Vampire Necklace +3",
             "Honor Insignia +1", "Honor Insignia +2", "Honor Insignia +3", "Honor Insignia +4", "Honor Insignia +5",
             "Demon Emblem +1", "Demon Emblem +2", "Demon Emblem +3", "Demon Emblem +4", "Demon Emblem +5", 

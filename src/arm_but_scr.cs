@@ -46,6 +46,11 @@ public class arm_but_scr : MonoBehaviour
         Update_Info();
 	}
 
+    void OnDestroy ()
+    {
+        arm_button.Remove (this);
+    }
+
     public void Update_Info ()
     {
         float current_dp = armor_init_scr.ArmInit.dp[but_number];
@@ -215,7 +220,7 @@ public class arm_but_scr : MonoBehaviour
 
             armor_init_scr.ArmInit.status[but_number] = 2;
             Player_Stat.PlayerStat.set_arm_equip[Player_Stat.PlayerStat.equip_set_number] = but_number;
-            foreach (wea_but_scr TTT in wea_but_scr.wea_button)
+            foreach (arm_but_scr TTT in arm_but_scr.arm_button)
             {
                 TTT.Update_Info();
             }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Every chest registers itself in a shared static list; entries are added on Start and never
-/// removed here, so destroyed chests stay in the list.
+/// Every chest registers itself in a shared static list; entries are added on Start and removed
+/// when the chest is destroyed.
 /// </summary>
 public class chest_scr : MonoBehaviour {
     public static List<chest_scr> chests = new List<chest_scr>(100);
@@ -20,6 +20,10 @@ public class chest_scr : MonoBehaviour {
 
     void Start() {
         chests.Add(this);
+    }
+
+    void OnDestroy() {
+        chests.Remove(this);
     }
 
     public void Update_Info() {

@@ -301,6 +301,11 @@ public class first_menu : MonoBehaviour
     /// </summary>
     public void CreateSpriteFrames()
     {
+        foreach (var i in m_spriteFrames)
+        {
+            DestroyImmediate(i);
+        }
+
         m_spriteFrames.Clear();
         // With no sprite for this hero the list stays empty, and the later reads by index have
         // nothing to return.
@@ -321,11 +326,6 @@ public class first_menu : MonoBehaviour
             else if (Pivot.Length != 4)
             {
                 Array.Resize(ref Pivot, 4);
-            }
-
-            foreach (var i in m_spriteFrames)
-            {
-                DestroyImmediate(i);
             }
 
             m_spriteFrames.Clear();

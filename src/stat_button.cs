@@ -20,6 +20,11 @@ public class stat_button : MonoBehaviour {
         Update_Info();
     }
 
+    void OnDestroy()
+    {
+        stat_but.Remove(this);
+    }
+
     /// <summary>
     /// Shows the stat's name, its current value with the pending change, and its description.
     /// </summary>

@@ -47,6 +47,11 @@ public class wea_but_scr : MonoBehaviour
         Update_Info();
     }
 
+    void OnDestroy ()
+    {
+        wea_button.Remove (this);
+    }
+
     /// <summary>
     /// A price of 0 means the weapon is never sold: it shows "????" until owned. Status 0 is
     /// locked, 1 owned and 2 equipped.

@@ -120,6 +120,7 @@ public class BattleTests : Play
         Do("call Battle_script EscapeBattle");
         Do("call Battle_script START_BATTLE");
         Do("call Battle_script CLOSE_BATTLE");
+        Assert.False(Battle.Enemy_Object.battle_win);
         Assert.True(Stat.Canvas_Timer.activeSelf);
         Assert.True(Stat.Game_Over_Status);
         Assert.Equal("music7", Stat.Source_Music.clip.name);
@@ -136,7 +137,7 @@ public class BattleTests : Play
         Assert.Equal(1, Stat.All_total_battle);
         Assert.Equal(2, Stat.Stat_Honor);
         Assert.Equal(2, Stat.All_Honor);
-        Assert.Equal("0 <color=80FFD5FF>+2</color>", Stat.run_honor_txt.text);
+        Assert.Equal("0 <color=#80FFD5FF>+2</color>", Stat.run_honor_txt.text);
     }
 
     [Fact]
@@ -148,7 +149,7 @@ public class BattleTests : Play
         try
         {
             Do("call AdMob_Manager Start_Up_Banner");
-            Assert.Equal("[ads] banner YOUR_REWARDED_AD_UNIT_ID loaded", output.ToString().Trim());
+            Assert.Equal("[ads] banner YOUR_BANNER_AD_UNIT_ID loaded", output.ToString().Trim());
             NewGame();
             Strong();
             MeetEnemy();

@@ -37,7 +37,7 @@ public class GearTests : Play
     public void A_big_exp_gain_takes_the_largest_level_jump_that_fits_first()
     {
         NewGame();
-        Stat.Cur_EXP = 196;
+        Stat.Cur_EXP = 1136;
         Engine.Frame();
         Assert.Equal(11, Stat.Stat_level);
         Assert.Equal(50, Stat.Stat_point);
@@ -47,6 +47,16 @@ public class GearTests : Play
         Stat.Cur_EXP = 130;
         Wait(0.5);
         Assert.Equal(11, Stat.Stat_level);
+
+        // Ten levels cost as much as ten single ones, and a high level does not overflow the cost.
+        Stat.Cur_EXP = 200;
+        Engine.Frame();
+        Assert.Equal(12, Stat.Stat_level);
+        Stat.Stat_level = 46000;
+        Stat.Stat_EXP = 3 * 46000 + 97;
+        Stat.Cur_EXP = Stat.Stat_EXP + 1;
+        Engine.Frame();
+        Assert.Equal(46001, Stat.Stat_level);
     }
 
     [Fact]
@@ -128,6 +138,10 @@ public class GearTests : Play
     [Fact]
     public void Accessories_list_by_tab_buy_up_to_three_equip_into_unlocked_slots_and_slots_unlock_for_gold()
     {
+        // A second load of the scene leaves only its own slots registered.
+        Engine.LoadScene(1);
+        Engine.Frame();
+        Assert.DoesNotContain(acc_equip_b.acc_eq_b, s => s == null);
         NewGame();
         Do("call acc_eq_button PRESS_BUTTON");
         Assert.True(acc_init_scr.AccInit.Acc_Menu.activeSelf);

@@ -34,6 +34,14 @@ public class LootTests : Play
         Assert.InRange(Stat.Stat_Gold, 5 * 200, 5 * 233);
         Wait(0.6);
         Assert.Empty(Drops());
+
+        // A monster with less than 5 gold drops pieces worth 1 each.
+        Battle.Mon_Gold = 3;
+        Battle.Mon_Shard = 0;
+        Stat.drop_gold_take = 0;
+        Do("call Player_Stat GAIN_LOOT");
+        Wait(1.5);
+        Assert.Equal(new[] { 1, 1, 1 }, Drops().Select(d => d.gold_value));
     }
 
     [Fact]

@@ -27,6 +27,8 @@ namespace GoogleMobileAds.Api
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request) { Console.WriteLine("[ads] banner " + adUnitId + " loaded"); }
+
+        public void Destroy() { }
     }
 
     public class InterstitialAd
@@ -45,6 +47,8 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() { return loaded; }
 
         public void Show() { Console.WriteLine("[ads] interstitial " + adUnitId + " shown"); }
+
+        public void Destroy() { loaded = false; }
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
