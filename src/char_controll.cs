@@ -30,6 +30,7 @@ public class char_controll : MonoBehaviour {
     /// </summary>
     public void CreateSpriteFrames()
     {
+        foreach (Sprite frame in m_spriteFrames) Destroy(frame);
         m_spriteFrames.Clear();
         if (SpriteSet == null) return;
         float width = SpriteSet.rect.width / 3;

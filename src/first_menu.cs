@@ -328,7 +328,6 @@ public class first_menu : MonoBehaviour
                 Array.Resize(ref Pivot, 4);
             }
 
-            m_spriteFrames.Clear();
             // Cell size is the sheet size divided by the grid. A 384x256 sheet with animFrames_w 4
             // and animFrames_h 4 gives 96x64 cells.
             var num = (int)char_spr[char_number].rect.width / animFrames_w;
