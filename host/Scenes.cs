@@ -97,7 +97,7 @@ public static class Scenes
         acc.Sort_bSpr = Enumerable.Range(0, 7).Select(i => Make("Sort_bSpr" + i, acc.Acc_Menu.transform).AddComponent<Image>()).ToArray();
         acc.Sort_bTxt = Enumerable.Range(0, 7).Select(i => Make("Sort_bTxt" + i, acc.Acc_Menu.transform).AddComponent<Text>()).ToArray();
         acc.Buy_Canvas = Make("Buy_Canvas", acc.transform);
-        aсс_but_scr item = Add<aсс_but_scr>("acc_Button", acc.button_container);
+        acc_but_scr item = Add<acc_but_scr>("acc_Button", acc.button_container);
         item.Buy_Canvas = acc.Buy_Canvas;
         DialogParts(item, acc.Buy_Canvas.transform, null);
         acc.acc_Button = item.gameObject;

@@ -98,7 +98,7 @@ public class acc_equip_b : MonoBehaviour
             {
                 TTRT.Update_Info();
             }
-            foreach (aсс_but_scr TTRT in aсс_but_scr.acc_button)
+            foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
             {
                 TTRT.Update_Info();
             }
@@ -114,7 +114,7 @@ public class acc_equip_b : MonoBehaviour
                 Acc_Canvas.SetActive(true);
                 acc_init_scr.AccInit.acc_change_button = acc_b_eq_number;
                 acc_init_scr.AccInit.Update_Info();
-                foreach (aсс_but_scr TTRT in aсс_but_scr.acc_button)
+                foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
                 {
                     TTRT.Update_Info();
                 }

@@ -153,7 +153,7 @@ public class acc_init_scr : MonoBehaviour
         {
             GameObject PP = Instantiate (acc_Button);
             PP.transform.SetParent(button_container);
-            PP.GetComponent <aсс_but_scr>().but_number = TT + 1;
+            PP.GetComponent <acc_but_scr>().but_number = TT + 1;
             PP.transform.localScale = acc_Button.transform.localScale;
         }
 
@@ -281,7 +281,7 @@ public class acc_init_scr : MonoBehaviour
     public void Update_Button()
     {
         Update_Info();
-        foreach (aсс_but_scr TT in aсс_but_scr.acc_button)
+        foreach (acc_but_scr TT in acc_but_scr.acc_button)
         {
             TT.Update_Info();
         } 
@@ -298,10 +298,10 @@ public class acc_init_scr : MonoBehaviour
     /// </summary>
     public void Change_Position (int i)
     {
-        acc_Button.GetComponent <aсс_but_scr>().but_number = Sort_nachalo [i];
-        acc_Button.GetComponent <aсс_but_scr>().Update_Info();
+        acc_Button.GetComponent <acc_but_scr>().but_number = Sort_nachalo [i];
+        acc_Button.GetComponent <acc_but_scr>().Update_Info();
 
-        foreach (aсс_but_scr TTTR in aсс_but_scr.acc_button)
+        foreach (acc_but_scr TTTR in acc_but_scr.acc_button)
         {
             if (TTTR.but_number != Sort_nachalo [i])
             {
@@ -310,15 +310,15 @@ public class acc_init_scr : MonoBehaviour
         }
         // The list is cleared here because the destroyed buttons may still be in it. New copies
         // add themselves in their own Start.
-        aсс_but_scr.acc_button.Clear();
+        acc_but_scr.acc_button.Clear();
 
-        aсс_but_scr.acc_button.Add(acc_Button.GetComponent <aсс_but_scr>());
+        acc_but_scr.acc_button.Add(acc_Button.GetComponent <acc_but_scr>());
 
         for (int TTT = 0; TTT < Sort_dlina [i] - 1; TTT ++)
         {
             GameObject TT = Instantiate (acc_Button);
             TT.transform.SetParent(button_container);
-            TT.GetComponent <aсс_but_scr>().but_number = TTT + Sort_nachalo [i] + 1;
+            TT.GetComponent <acc_but_scr>().but_number = TTT + Sort_nachalo [i] + 1;
             TT.transform.localScale = acc_Button.transform.localScale;
         }
 
@@ -350,7 +350,7 @@ public class acc_init_scr : MonoBehaviour
         acc_have [button_number] ++;
         Buy_Canvas.SetActive(false);
         Player_Stat.PlayerStat.Stat_Gold -= acc_price [button_number];
-        foreach (aсс_but_scr TTRT in aсс_but_scr.acc_button)
+        foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
         {
             TTRT.Update_Info();
         }
@@ -360,7 +360,7 @@ public class acc_init_scr : MonoBehaviour
     public void BUY_NO()
     {
         Buy_Canvas.SetActive(false);
-        foreach (aсс_but_scr TTRT in aсс_but_scr.acc_button)
+        foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
         {
             TTRT.Update_Info();
         }

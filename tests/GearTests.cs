@@ -148,7 +148,7 @@ public class GearTests : Play
         Wait(0.1);
         Do("call acc_init_scr Change_Position 1");
         Wait(0.1);
-        Assert.Equal(new[] { 6, 7, 8, 9, 10, 11 }, aсс_but_scr.acc_button.ConvertAll(b => b.but_number));
+        Assert.Equal(new[] { 6, 7, 8, 9, 10, 11 }, acc_but_scr.acc_button.ConvertAll(b => b.but_number));
         Assert.Equal(1f, acc_init_scr.AccInit.Sort_bSpr[1].color.a);
         Assert.Equal(0.4f, acc_init_scr.AccInit.Sort_bSpr[0].color.a);
         Do("call acc_init_scr Change_Position 0");
@@ -156,7 +156,7 @@ public class GearTests : Play
 
         Stat.Stat_Gold = 2000;
         Do("call acc_Button PRESS_BUTTON");
-        Assert.True(Obj("acc_Button").GetComponent<aсс_but_scr>().buy_b.activeSelf);
+        Assert.True(Obj("acc_Button").GetComponent<acc_but_scr>().buy_b.activeSelf);
         Do("call acc_Button BUY_BUTTON");
         Assert.True(acc_init_scr.AccInit.Buy_Canvas.activeSelf);
         Do("call acc_init_scr BUY_YES");
@@ -165,8 +165,8 @@ public class GearTests : Play
         acc_init_scr.AccInit.acc_have[0] = 3;
         Stat.Stat_Gold = 5000;
         Do("call acc_Button PRESS_BUTTON");
-        Assert.False(Obj("acc_Button").GetComponent<aсс_but_scr>().buy_b.activeSelf);
-        Assert.True(Obj("acc_Button").GetComponent<aсс_but_scr>().equip_b.activeSelf);
+        Assert.False(Obj("acc_Button").GetComponent<acc_but_scr>().buy_b.activeSelf);
+        Assert.True(Obj("acc_Button").GetComponent<acc_but_scr>().equip_b.activeSelf);
 
         Do("call acc_Button EQUIP_BUTTON");
         Assert.Equal(0, Stat.set_acc_equip[0][0]);

@@ -7,14 +7,14 @@ using UnityEngine.UI;
 
 
 
-public class aсс_but_scr : MonoBehaviour
+public class acc_but_scr : MonoBehaviour
 {
 
     /// <summary>
     /// Every entry adds itself here in Start so the press, buy and equip handlers can refresh all
     /// entries at once. The list starts with room for 100 entries.
     /// </summary>
-    public static List<aсс_but_scr> acc_button = new List<aсс_but_scr>(100);
+    public static List<acc_but_scr> acc_button = new List<acc_but_scr>(100);
     public int but_number;
     public Image item_icon;
 
@@ -281,7 +281,7 @@ public class aсс_but_scr : MonoBehaviour
     /// </summary>
     public void PRESS_BUTTON()
     {
-        foreach (aсс_but_scr but_t in acc_button)
+        foreach (acc_but_scr but_t in acc_button)
         {
             but_t.Update_Info();
             but_t.item_opisanie.enabled = true;
@@ -343,7 +343,7 @@ public class aсс_but_scr : MonoBehaviour
         equip_b_false.SetActive(false);
         // Refreshing all entries keeps the counts and gold markers current while the dialog is
         // open.
-        foreach (aсс_but_scr but_t in acc_button)
+        foreach (acc_but_scr but_t in acc_button)
         {
             but_t.Update_Info();
 
@@ -367,7 +367,7 @@ public class aсс_but_scr : MonoBehaviour
         // The refreshes run after the slot is written, so the equipped counts and slot labels show
         // the new item.
         acc_init_scr.AccInit.Update_Info();
-        foreach (aсс_but_scr but_t in acc_button)
+        foreach (acc_but_scr but_t in acc_button)
         {
             but_t.Update_Info();
 
