@@ -319,9 +319,9 @@ public class acc_but_scr : MonoBehaviour
         // buttons have the space.
         item_opisanie.enabled = false;
 
-        foreach (acc_equip_b acc_eq_name in acc_equip_b.acc_eq_b)
+        foreach (acc_equip_b slot in acc_equip_b.acc_eq_b)
         {
-            acc_eq_name.Update_Info();
+            slot.Update_Info();
            
         }
         acc_init_scr.AccInit.Update_Info();
@@ -372,9 +372,9 @@ public class acc_but_scr : MonoBehaviour
             but_t.Update_Info();
 
         }
-        foreach ( acc_equip_b acc_eq_name in acc_equip_b.acc_eq_b)
+        foreach ( acc_equip_b slot in acc_equip_b.acc_eq_b)
         {
-            acc_eq_name.Update_Info();
+            slot.Update_Info();
 
         }
         // Stats are recomputed only after the slot assignment, and then the accessory menu closes.

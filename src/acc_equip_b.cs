@@ -94,13 +94,13 @@ public class acc_equip_b : MonoBehaviour
         {
             // All slots are refreshed first, which closes any confirm prompt left open on another
             // slot, and only then is this slot's prompt shown.
-            foreach (acc_equip_b TTRT in acc_eq_b)
+            foreach (acc_equip_b slot in acc_eq_b)
             {
-                TTRT.Update_Info();
+                slot.Update_Info();
             }
-            foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
+            foreach (acc_but_scr button in acc_but_scr.acc_button)
             {
-                TTRT.Update_Info();
+                button.Update_Info();
             }
             unlock_text.enabled = false;
             yes_b.SetActive(true);
@@ -114,9 +114,9 @@ public class acc_equip_b : MonoBehaviour
                 Acc_Canvas.SetActive(true);
                 acc_init_scr.AccInit.acc_change_button = acc_b_eq_number;
                 acc_init_scr.AccInit.Update_Info();
-                foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
+                foreach (acc_but_scr button in acc_but_scr.acc_button)
                 {
-                    TTRT.Update_Info();
+                    button.Update_Info();
                 }
                 Player_Stat.PlayerStat.CHANGE_ALL_STATUS();
             }
@@ -131,18 +131,18 @@ public class acc_equip_b : MonoBehaviour
     {
         Player_Stat.PlayerStat.acc_eq_button_status[acc_b_eq_number] = 1;
         Player_Stat.PlayerStat.Stat_Gold -= unlock_price[acc_b_eq_number];
-        foreach (acc_equip_b TTRT in acc_eq_b)
+        foreach (acc_equip_b slot in acc_eq_b)
         {
-            TTRT.Update_Info();
+            slot.Update_Info();
         }
         Player_Stat.PlayerStat.CHANGE_ALL_STATUS();
     }
 
     public void NO_BUTTON()
     {
-        foreach (acc_equip_b TTRT in acc_eq_b)
+        foreach (acc_equip_b slot in acc_eq_b)
         {
-            TTRT.Update_Info();
+            slot.Update_Info();
         }
     }
 }

@@ -136,10 +136,10 @@ public class acc_init_scr : MonoBehaviour
         acc_equip_count = new int[64];
         acc_spr = new Sprite[64];
 
-        for (int TT = 0; TT < acc_spr.Length; TT++)
+        for (int item = 0; item < acc_spr.Length; item++)
         {
             // Sprite files are numbered from 1, so item 0 loads "AccSprite/ac1_0".
-            acc_spr[TT] = Resources.Load <Sprite> ("AccSprite/ac" + (TT + 1) + "_0");
+            acc_spr[item] = Resources.Load <Sprite> ("AccSprite/ac" + (item + 1) + "_0");
         }
 
 
@@ -149,19 +149,19 @@ public class acc_init_scr : MonoBehaviour
 
         // The prefab itself shows item 0, so five copies fill in items 1..5. Together they make
         // the six items of tab 0.
-        for (int TT = 0; TT < 5; TT ++)
+        for (int i = 0; i < 5; i ++)
         {
-            GameObject PP = Instantiate (acc_Button);
-            PP.transform.SetParent(button_container);
-            PP.GetComponent <acc_but_scr>().but_number = TT + 1;
-            PP.transform.localScale = acc_Button.transform.localScale;
+            GameObject new_acc = Instantiate (acc_Button);
+            new_acc.transform.SetParent(button_container);
+            new_acc.GetComponent <acc_but_scr>().but_number = i + 1;
+            new_acc.transform.localScale = acc_Button.transform.localScale;
         }
 
         // Every tab except tab 0 is dimmed to 40% alpha, which marks tab 0 as the active one.
-        for (int TT = 1; TT < 7; TT ++)
+        for (int tab = 1; tab < 7; tab ++)
         {
-            Sort_bSpr [TT].color = new Color (Sort_bSpr [TT].color.r, Sort_bSpr [TT].color.g, Sort_bSpr [TT].color.b, 0.4f);
-            Sort_bTxt [TT].color = new Color (Sort_bTxt [TT].color.r, Sort_bTxt [TT].color.g, Sort_bTxt [TT].color.b, 0.4f);
+            Sort_bSpr [tab].color = new Color (Sort_bSpr [tab].color.r, Sort_bSpr [tab].color.g, Sort_bSpr [tab].color.b, 0.4f);
+            Sort_bTxt [tab].color = new Color (Sort_bTxt [tab].color.r, Sort_bTxt [tab].color.g, Sort_bTxt [tab].color.b, 0.4f);
         }
 
         rect_y = button_container.transform.position;
@@ -205,72 +205,72 @@ public class acc_init_scr : MonoBehaviour
         }
 
         // acc_price.Length only serves as the catalogue size here; every table must be 64 long.
-        for (int TT = 0; TT < acc_price.Length; TT ++) //если эта бижутерия в слоте
+        for (int item = 0; item < acc_price.Length; item ++) //если эта бижутерия в слоте
         {
-            if (acc_ability [TT] == 0) //hp
+            if (acc_ability [item] == 0) //hp
             {
-                Acc_Summ_Hp += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Hp += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 1) //ap
+            if (acc_ability [item] == 1) //ap
             {
-                Acc_Summ_Ap += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Ap += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 2) //dp
+            if (acc_ability [item] == 2) //dp
             {
-                Acc_Summ_Dp += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Dp += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 3) //agi
+            if (acc_ability [item] == 3) //agi
             {
-                Acc_Summ_Agi += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Agi += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 4) //luc
+            if (acc_ability [item] == 4) //luc
             {
-                Acc_Summ_Luc += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Luc += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 5) //exp
+            if (acc_ability [item] == 5) //exp
             {
-                Acc_Summ_Exp += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Exp += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 6) //energy
+            if (acc_ability [item] == 6) //energy
             {
-                Acc_Summ_Energy += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Energy += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 7) //spd
+            if (acc_ability [item] == 7) //spd
             {
-                Acc_Summ_Spd += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Spd += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 8) //champ-crit
+            if (acc_ability [item] == 8) //champ-crit
             {
-                Acc_Summ_Crit += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Crit += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 9) //double dmg
+            if (acc_ability [item] == 9) //double dmg
             {
-                Acc_Summ_Double += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Double += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 10) //regen
+            if (acc_ability [item] == 10) //regen
             {
-                Acc_Summ_Regen += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Regen += acc_stat [item] * acc_equip_count[item];
             }
             // All-stat items add their value to each of the five base stats. For example, one
             // "+1000" item gives +1000 to Hp, Ap, Dp, Agi and Luc.
-            if (acc_ability [TT] == 11) //allstats
+            if (acc_ability [item] == 11) //allstats
             {
-                Acc_Summ_Hp += acc_stat [TT] * acc_equip_count[TT];
-                Acc_Summ_Ap += acc_stat [TT] * acc_equip_count[TT];
-                Acc_Summ_Dp += acc_stat [TT] * acc_equip_count[TT];
-                Acc_Summ_Agi += acc_stat [TT] * acc_equip_count[TT];
-                Acc_Summ_Luc += acc_stat [TT] * acc_equip_count[TT];
+                Acc_Summ_Hp += acc_stat [item] * acc_equip_count[item];
+                Acc_Summ_Ap += acc_stat [item] * acc_equip_count[item];
+                Acc_Summ_Dp += acc_stat [item] * acc_equip_count[item];
+                Acc_Summ_Agi += acc_stat [item] * acc_equip_count[item];
+                Acc_Summ_Luc += acc_stat [item] * acc_equip_count[item];
             }
-            if (acc_ability [TT] == 12) //ADA
+            if (acc_ability [item] == 12) //ADA
             {
-                Acc_Summ_Ap += acc_stat[TT] * acc_equip_count[TT];
-                Acc_Summ_Dp += acc_stat[TT] * acc_equip_count[TT];
-                Acc_Summ_Agi += acc_stat[TT] * acc_equip_count[TT];
+                Acc_Summ_Ap += acc_stat[item] * acc_equip_count[item];
+                Acc_Summ_Dp += acc_stat[item] * acc_equip_count[item];
+                Acc_Summ_Agi += acc_stat[item] * acc_equip_count[item];
             }
             // An ability code of 14 adds to no total.
-            if (acc_ability[TT] == 13)
+            if (acc_ability[item] == 13)
             {
-                Acc_Summ_Encounter_Slower += acc_stat[TT] * acc_equip_count[TT];
+                Acc_Summ_Encounter_Slower += acc_stat[item] * acc_equip_count[item];
             }
         }
     }
@@ -281,13 +281,13 @@ public class acc_init_scr : MonoBehaviour
     public void Update_Button()
     {
         Update_Info();
-        foreach (acc_but_scr TT in acc_but_scr.acc_button)
+        foreach (acc_but_scr button in acc_but_scr.acc_button)
         {
-            TT.Update_Info();
+            button.Update_Info();
         } 
-        foreach (acc_equip_b TT in acc_equip_b.acc_eq_b)
+        foreach (acc_equip_b slot in acc_equip_b.acc_eq_b)
         {
-            TT.Update_Info();
+            slot.Update_Info();
         }
         Player_Stat.PlayerStat.CHANGE_ALL_STATUS();
     }
@@ -301,11 +301,11 @@ public class acc_init_scr : MonoBehaviour
         acc_Button.GetComponent <acc_but_scr>().but_number = Sort_nachalo [i];
         acc_Button.GetComponent <acc_but_scr>().Update_Info();
 
-        foreach (acc_but_scr TTTR in acc_but_scr.acc_button)
+        foreach (acc_but_scr button in acc_but_scr.acc_button)
         {
-            if (TTTR.but_number != Sort_nachalo [i])
+            if (button.but_number != Sort_nachalo [i])
             {
-                TTTR.DESTROY();
+                button.DESTROY();
             }
         }
         // The list is cleared here because the destroyed buttons may still be in it. New copies
@@ -314,18 +314,18 @@ public class acc_init_scr : MonoBehaviour
 
         acc_but_scr.acc_button.Add(acc_Button.GetComponent <acc_but_scr>());
 
-        for (int TTT = 0; TTT < Sort_dlina [i] - 1; TTT ++)
+        for (int row = 0; row < Sort_dlina [i] - 1; row ++)
         {
-            GameObject TT = Instantiate (acc_Button);
-            TT.transform.SetParent(button_container);
-            TT.GetComponent <acc_but_scr>().but_number = TTT + Sort_nachalo [i] + 1;
-            TT.transform.localScale = acc_Button.transform.localScale;
+            GameObject new_acc = Instantiate (acc_Button);
+            new_acc.transform.SetParent(button_container);
+            new_acc.GetComponent <acc_but_scr>().but_number = row + Sort_nachalo [i] + 1;
+            new_acc.transform.localScale = acc_Button.transform.localScale;
         }
 
-        for (int TT = 0; TT < 7; TT ++)
+        for (int tab = 0; tab < 7; tab ++)
         {
-            Sort_bSpr [TT].color = new Color (Sort_bSpr [TT].color.r, Sort_bSpr [TT].color.g, Sort_bSpr [TT].color.b, 0.4f);
-            Sort_bTxt [TT].color = new Color (Sort_bTxt [TT].color.r, Sort_bTxt [TT].color.g, Sort_bTxt [TT].color.b, 0.4f);
+            Sort_bSpr [tab].color = new Color (Sort_bSpr [tab].color.r, Sort_bSpr [tab].color.g, Sort_bSpr [tab].color.b, 0.4f);
+            Sort_bTxt [tab].color = new Color (Sort_bTxt [tab].color.r, Sort_bTxt [tab].color.g, Sort_bTxt [tab].color.b, 0.4f);
         }
 
         Sort_bSpr [i].color = new Color (Sort_bSpr [i].color.r, Sort_bSpr [i].color.g, Sort_bSpr [i].color.b, 1f);
@@ -350,9 +350,9 @@ public class acc_init_scr : MonoBehaviour
         acc_have [button_number] ++;
         Buy_Canvas.SetActive(false);
         Player_Stat.PlayerStat.Stat_Gold -= acc_price [button_number];
-        foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
+        foreach (acc_but_scr button in acc_but_scr.acc_button)
         {
-            TTRT.Update_Info();
+            button.Update_Info();
         }
         Player_Stat.PlayerStat.CHANGE_ALL_STATUS();
     }
@@ -360,9 +360,9 @@ public class acc_init_scr : MonoBehaviour
     public void BUY_NO()
     {
         Buy_Canvas.SetActive(false);
-        foreach (acc_but_scr TTRT in acc_but_scr.acc_button)
+        foreach (acc_but_scr button in acc_but_scr.acc_button)
         {
-            TTRT.Update_Info();
+            button.Update_Info();
         }
     }
 }

@@ -210,19 +210,19 @@ public class arm_but_scr : MonoBehaviour
         {
             // Every other equipped entry falls back to owned, so at most one armour item is
             // equipped at a time.
-            for (int TT = 0; TT < armor_init_scr.ArmInit.dp.Length; TT ++)
+            for (int item = 0; item < armor_init_scr.ArmInit.dp.Length; item ++)
             {
-                if (armor_init_scr.ArmInit.status [TT] == 2)
+                if (armor_init_scr.ArmInit.status [item] == 2)
                 {
-                    armor_init_scr.ArmInit.status [TT] = 1;
+                    armor_init_scr.ArmInit.status [item] = 1;
                 }
             }
 
             armor_init_scr.ArmInit.status[but_number] = 2;
             Player_Stat.PlayerStat.set_arm_equip[Player_Stat.PlayerStat.equip_set_number] = but_number;
-            foreach (arm_but_scr TTT in arm_but_scr.arm_button)
+            foreach (arm_but_scr button in arm_but_scr.arm_button)
             {
-                TTT.Update_Info();
+                button.Update_Info();
             }
 
             Player_Stat.PlayerStat.CHANGE_ALL_STATUS();

@@ -42,9 +42,9 @@ public class art_init_scr : MonoBehaviour
         art_upgrade = new int[10];
 
         art_sprite = new Sprite[10];
-        for (int TT = 0; TT < art_sprite.Length; TT++)
+        for (int item = 0; item < art_sprite.Length; item++)
         {
-            art_sprite[TT] = Resources.Load <Sprite> ("ArtSprite/art" + (TT + 1));
+            art_sprite[item] = Resources.Load <Sprite> ("ArtSprite/art" + (item + 1));
         }
     }
 
@@ -60,11 +60,11 @@ public class art_init_scr : MonoBehaviour
     public void Update_Info()
     {
         float[] summ = new float[10];
-        for (int TT = 0; TT < art_status.Length; TT++)
+        for (int item = 0; item < art_status.Length; item++)
         {
-            if (art_status[TT] == 1)
+            if (art_status[item] == 1)
             {
-                summ[art_ability[TT]] += art_stat[TT] * art_upgrade[TT];
+                summ[art_ability[item]] += art_stat[item] * art_upgrade[item];
             }
         }
         art_atk = summ[0];

@@ -330,14 +330,14 @@ public class first_menu : MonoBehaviour
 
             // Cell size is the sheet size divided by the grid. A 384x256 sheet with animFrames_w 4
             // and animFrames_h 4 gives 96x64 cells.
-            var num = (int)char_spr[char_number].rect.width / animFrames_w;
-            var num2 = (int)char_spr[char_number].rect.height / animFrames_h;
-            var num3 = 0;
-            var rect = new Rect(0f, 0f, num, num2);
-            // Rows are read top-down in steps of num2 * (1 + animFrames_number_h), so
+            var cell_w = (int)char_spr[char_number].rect.width / animFrames_w;
+            var cell_h = (int)char_spr[char_number].rect.height / animFrames_h;
+            var frame_number = 0;
+            var rect = new Rect(0f, 0f, cell_w, cell_h);
+            // Rows are read top-down in steps of cell_h * (1 + animFrames_number_h), so
             // animFrames_number_h rows are skipped between used rows. With 0 and the sheet above,
             // rows start at y 192, 128, 64 and 0, which gives 16 frames.
-            rect.y = char_spr[char_number].rect.yMax - num2 * (1 + animFrames_number_h);
+            rect.y = char_spr[char_number].rect.yMax - cell_h * (1 + animFrames_number_h);
             while (rect.y >= char_spr[char_number].rect.y)
             {
                 rect.x = char_spr[char_number].rect.x;
@@ -345,23 +345,23 @@ public class first_menu : MonoBehaviour
                 {
                     try
                     {
-                        // num3 / animFrames_w is the row of this frame, used to pick its pivot. A
-                        // frame whose Create throws, such as a row past Pivot[3], is dropped and
-                        // num3 is held back, so frame names stay consecutive.
-                        var sprite = Sprite.Create(char_spr[char_number].texture, rect, Pivot[num3 / animFrames_w], 100f);
-                        sprite.name = char_spr[char_number].name + "_" + num3;
+                        // frame_number / animFrames_w is the row of this frame, used to pick its
+                        // pivot. A frame whose Create throws, such as a row past Pivot[3], is
+                        // dropped and frame_number is held back, so frame names stay consecutive.
+                        var sprite = Sprite.Create(char_spr[char_number].texture, rect, Pivot[frame_number / animFrames_w], 100f);
+                        sprite.name = char_spr[char_number].name + "_" + frame_number;
                         m_spriteFrames.Add(sprite);
                     }
                     catch
                     {
-                        num3--;
+                        frame_number--;
                     }
 
-                    rect.x += num;
-                    num3++;
+                    rect.x += cell_w;
+                    frame_number++;
                 }
 
-                rect.y -= num2 * (1 + animFrames_number_h);
+                rect.y -= cell_h * (1 + animFrames_number_h);
             }
 
             if (TargetSpriteRenderer != null)

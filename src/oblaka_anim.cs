@@ -26,14 +26,14 @@ public class oblaka_anim : MonoBehaviour {
     public IEnumerator Crate_Oblaka()
     {        
 
-        GameObject drop_loot = (GameObject)Instantiate(Oblaka);
-        drop_loot.transform.SetParent(Oblaka_container);
+        GameObject cloud = (GameObject)Instantiate(Oblaka);
+        cloud.transform.SetParent(Oblaka_container);
         // Integer Random.Range excludes its max: scale x1 to x3, height offset 50 to 549.
-        drop_loot.transform.localScale = Oblaka.transform.localScale * UnityEngine.Random.Range(1, 4);        
-        drop_loot.transform.position = new Vector3(Oblaka.transform.position.x, (Oblaka.transform.position.y + (UnityEngine.Random.Range(50, 550))), Oblaka.transform.position.z);
+        cloud.transform.localScale = Oblaka.transform.localScale * UnityEngine.Random.Range(1, 4);        
+        cloud.transform.position = new Vector3(Oblaka.transform.position.x, (Oblaka.transform.position.y + (UnityEngine.Random.Range(50, 550))), Oblaka.transform.position.z);
 
         // The prefab must carry Oblako_destroy, or GetComponent returns null and this throws.
-        drop_loot.GetComponent<Oblako_destroy>().StartDestroy();
+        cloud.GetComponent<Oblako_destroy>().StartDestroy();
 
         yield return new WaitForSeconds(5f);
 
@@ -42,13 +42,13 @@ public class oblaka_anim : MonoBehaviour {
 
     public IEnumerator Crate_Oblaka2()
     {        
-        GameObject drop_loot = (GameObject)Instantiate(Oblaka2);
-        drop_loot.transform.SetParent(Oblaka_container);
+        GameObject cloud = (GameObject)Instantiate(Oblaka2);
+        cloud.transform.SetParent(Oblaka_container);
         // Scale x1 to x2, height offset -50 to 349, both measured from Oblaka's position.
-        drop_loot.transform.localScale = Oblaka2.transform.localScale * UnityEngine.Random.Range(1, 3);
-        drop_loot.transform.position = new Vector3(Oblaka.transform.position.x, (Oblaka.transform.position.y + (UnityEngine.Random.Range(-50, 350))), Oblaka.transform.position.z);
+        cloud.transform.localScale = Oblaka2.transform.localScale * UnityEngine.Random.Range(1, 3);
+        cloud.transform.position = new Vector3(Oblaka.transform.position.x, (Oblaka.transform.position.y + (UnityEngine.Random.Range(-50, 350))), Oblaka.transform.position.z);
 
-        drop_loot.GetComponent<Oblako_destroy>().StartDestroy();
+        cloud.GetComponent<Oblako_destroy>().StartDestroy();
 
         yield return new WaitForSeconds(5f);
 

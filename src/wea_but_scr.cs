@@ -148,11 +148,11 @@ public class wea_but_scr : MonoBehaviour
         } else if (wea_init_scr.WeaInit.weapon_status[but_number] == 1)
         {
             // Every other equipped weapon falls back to owned, so at most one is equipped.
-            for (int TT = 0; TT < wea_init_scr.WeaInit.weapon_ap.Length; TT ++)
+            for (int item = 0; item < wea_init_scr.WeaInit.weapon_ap.Length; item ++)
             {
-                if (wea_init_scr.WeaInit.weapon_status [TT] == 2)
+                if (wea_init_scr.WeaInit.weapon_status [item] == 2)
                 {
-                    wea_init_scr.WeaInit.weapon_status [TT] = 1;
+                    wea_init_scr.WeaInit.weapon_status [item] = 1;
                 }
             }
 

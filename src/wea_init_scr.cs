@@ -41,9 +41,9 @@ public class wea_init_scr : MonoBehaviour
         forge_price = new int[10] {1, 2, 4, 7, 11, 16, 22, 30, 40, 55};
 
         item_spr = new Sprite[10];
-        for (int TT = 0; TT < item_spr.Length; TT++)
+        for (int item = 0; item < item_spr.Length; item++)
         {
-            item_spr[TT] = Resources.Load <Sprite> ("WeaSprite/w" + (TT + 1));
+            item_spr[item] = Resources.Load <Sprite> ("WeaSprite/w" + (item + 1));
         }
     }
 
