@@ -268,15 +268,15 @@ public class Battle_script : MonoBehaviour {
         // monster's attack that gets through: 5 or less gives 0.4, 6 to 10 gives 0.6, 11 to 20
         // gives 0.9, and above 20 gives 1. For example, Ap 36 against Dp 60 gives 360 / 60 = 6, so
         // the shield is 0.6 and a hit does 21.
-        var Help = Mon_Ap * 10 / Player_Stat.PlayerStat.Sum_Stat_Dp;
-        if (Help <= 10 && Help > 5)
+        var ap_dp_ratio = Mon_Ap * 10 / Player_Stat.PlayerStat.Sum_Stat_Dp;
+        if (ap_dp_ratio <= 10 && ap_dp_ratio > 5)
             Player_shield = 0.6f;
 
-        if (Help <= 5) Player_shield = 0.4f;
+        if (ap_dp_ratio <= 5) Player_shield = 0.4f;
 
-        if (Help <= 20 && Help > 10) Player_shield = 0.9f;
+        if (ap_dp_ratio <= 20 && ap_dp_ratio > 10) Player_shield = 0.9f;
 
-        if (Help > 20) Player_shield = 1f;
+        if (ap_dp_ratio > 20) Player_shield = 1f;
     }
 
     /// <summary>
