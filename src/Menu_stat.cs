@@ -183,7 +183,7 @@ public class Menu_stat : MonoBehaviour {
         // but_number is one-based, so the clones are numbered 1 to 4.
         for (int i = 0; i < 4; i ++)
         {
-            GameObject obj = (GameObject)Instantiate(Stat_Button);
+            GameObject obj = Instantiate(Stat_Button);
             obj.transform.SetParent(button_container);
             obj.GetComponent<stat_button>().but_number = i + 1;
             // SetParent keeps world scale by default, which changes localScale under a scaled

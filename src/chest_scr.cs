@@ -114,12 +114,9 @@ public class chest_scr : MonoBehaviour {
         for (ushort i = 0; i < 5; i++) {
             yield return new WaitForSeconds(0.2f);
             GameObject drop_loot = Instantiate(Item_Drop);
-            // This local hides Component.transform inside the loop; gameObject.transform below
-            // still refers to the chest.
-            Transform transform = drop_loot.transform;
-            transform.SetParent(drop_position_obj);
-            transform.localScale = Item_Drop.transform.localScale;
-            transform.position = gameObject.transform.position;
+            drop_loot.transform.SetParent(drop_position_obj);
+            drop_loot.transform.localScale = Item_Drop.transform.localScale;
+            drop_loot.transform.position = gameObject.transform.position;
             drop_item_scr drops = drop_loot.GetComponent<drop_item_scr>();
             drops.first_pos = gameObject.transform.position;
             drops.art_drop = false;

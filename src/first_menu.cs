@@ -553,9 +553,8 @@ public class first_menu : MonoBehaviour
         Player_Stat.PlayerStat.CHANGE_ALL_STATUS();
         Player_Stat.PlayerStat.Player_obj.transform.position = char_null_position;
         // The camera keeps its own depth; only x and y follow the start position.
-        var z = Player_Stat.PlayerStat.Camera_obj.transform.position.z;
-        Vector3 position = new Vector3(char_null_position.x, char_null_position.y, z);
-        Player_Stat.PlayerStat.Camera_obj.transform.position = position;
+        Player_Stat.PlayerStat.Camera_obj.transform.position = new Vector3(char_null_position.x, char_null_position.y,
+            Player_Stat.PlayerStat.Camera_obj.transform.position.z);
         art_init_scr.ArtInit.Update_Info();
     }
 

@@ -26,7 +26,7 @@ public class oblaka_anim : MonoBehaviour {
     public IEnumerator Crate_Oblaka()
     {        
 
-        GameObject cloud = (GameObject)Instantiate(Oblaka);
+        GameObject cloud = Instantiate(Oblaka);
         cloud.transform.SetParent(Oblaka_container);
         // Integer Random.Range excludes its max: scale x1 to x3, height offset 50 to 549.
         cloud.transform.localScale = Oblaka.transform.localScale * UnityEngine.Random.Range(1, 4);        
@@ -42,7 +42,7 @@ public class oblaka_anim : MonoBehaviour {
 
     public IEnumerator Crate_Oblaka2()
     {        
-        GameObject cloud = (GameObject)Instantiate(Oblaka2);
+        GameObject cloud = Instantiate(Oblaka2);
         cloud.transform.SetParent(Oblaka_container);
         // Scale x1 to x2, height offset -50 to 349, both measured from Oblaka's position.
         cloud.transform.localScale = Oblaka2.transform.localScale * UnityEngine.Random.Range(1, 3);
